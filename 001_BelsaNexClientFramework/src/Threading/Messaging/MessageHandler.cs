@@ -1,0 +1,43 @@
+using System.Collections.Generic;
+using IEnumerator = System.Collections.IEnumerator;
+using System.Runtime.CompilerServices;
+
+namespace BelsaNex.ClientFramework.Threading.Messaging
+{
+  public class MessageHandler
+  {
+    MessageQueue messageQueue;
+    static MessageHandler instance;
+
+    /// <summary>
+    /// Created on first use. Every static MessageQueue.Invoke goes through this instance, so all
+    /// events share one queue.
+    /// </summary>
+    public static MessageHandler Instance()
+    {
+      if (instance == null)
+      {
+        instance = new MessageHandler();
+      }
+      return instance;
+    }
+
+    public MessageHandler()
+    {
+      messageQueue = new MessageQueue();
+    }
+
+    public MessageQueue GetMessageQueue()
+    {
+      return messageQueue;
+    }
+
+    /// <summary>
+    /// Queued events run on whichever thread calls this.
+    /// </summary>
+    public void ProcessQueue()
+    {
+      messageQueue.Dispatch();
+    }
+  }
+}
