@@ -27,8 +27,7 @@ namespace BelsaNex.ClientFramework.Utils {
     //Return UTC midnight time
     //Caution: Should use TimerManager
     public static long GetMidnight(int dayoffset) {
-      // Returns 0 without a TimerManager. Only the sign of dayoffset matters: GetMidnight(5)
-      // equals GetMidnight(1).
+      // Returns 0 without a TimerManager. dayoffset counts days from the start of the current day.
       if (TimerManager.Instance() == null) {
         return 0;
       }
@@ -43,12 +42,7 @@ namespace BelsaNex.ClientFramework.Utils {
       // Example: 1000 seconds after a UTC midnight gives secondsIntoDay 1000, so an offset of 0
       // yields the start of the current day.
       var midnight = currentTimeSeconds - secondsIntoDay;
-      if (dayoffset > 0) {
-        midnight += CommonTimeUtils.DaySeconds;
-      } else if (dayoffset < 0) {
-        midnight -= CommonTimeUtils.DaySeconds;
-      }
-      return midnight;
+      return midnight + dayoffset * CommonTimeUtils.DaySeconds;
     }
   }
 }

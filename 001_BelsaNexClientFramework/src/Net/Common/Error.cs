@@ -66,6 +66,8 @@ namespace BelsaNex.ClientFramework.Net.Common
         /// </summary>
         Sync = 10051,
         InvalidReceipt = 10052,
+        IosCheckFailure = 10053,
+        ItemNotFound = 10054,
 
         // March Errors (10101+)
 
@@ -146,6 +148,7 @@ namespace BelsaNex.ClientFramework.Net.Common
         ClientSteamNotConnected = 20003,
         ClientConnectionTimeout = 20004,
         ClientUnableToLoadLanguage = 20005,
+        BadServerVersionResponse = 20006,
 
         // Network Errors (80000+)
 

@@ -18,7 +18,7 @@ namespace BelsaNex.ClientFramework.Net.Response
 		public event DesyncEvent OnDesyncDelegate;
 		public event Action OnDeauthenticateDelegate;
 
-		private EventHandler ErrorReceived;
+		public event EventHandler ErrorReceived;
 
 		private readonly NetworkHandler networkHandler;
 
@@ -105,7 +105,7 @@ namespace BelsaNex.ClientFramework.Net.Response
 			return response;
 		}
 		
-		private void ThrowDesync(Error error, bool instantReload, int secondsRemaining)
+		public void ThrowDesync(Error error, bool instantReload, int secondsRemaining)
 		{
 			if(OnDesyncDelegate != null)
 			{

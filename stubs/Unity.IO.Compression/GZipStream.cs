@@ -1,0 +1,20 @@
+// Stand-in for the Unity.IO.Compression library, which no package registry serves: only the
+// GZipStream and CompressionMode that ZipUtils uses, handing on to System.IO.Compression.
+using System.IO;
+
+namespace Unity.IO.Compression
+{
+  public enum CompressionMode
+  {
+    Decompress,
+    Compress
+  }
+
+  public class GZipStream : System.IO.Compression.GZipStream
+  {
+    public GZipStream(Stream stream, CompressionMode mode)
+      : base(stream, mode == CompressionMode.Compress ? System.IO.Compression.CompressionMode.Compress : System.IO.Compression.CompressionMode.Decompress)
+    {
+    }
+  }
+}
