@@ -14,7 +14,7 @@ namespace BelsaNex.Tests
 {
   public class JsonResponseTests
   {
-    readonly NetworkHandler network = new NetworkHandler();
+    readonly NetworkHandler network = new NetworkHandler(null);
     readonly List<DesyncEventArgs> desyncs = new List<DesyncEventArgs>();
 
     public JsonResponseTests()

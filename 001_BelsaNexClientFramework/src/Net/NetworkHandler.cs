@@ -1,4 +1,5 @@
 using BelsaNex.ClientFramework.Net.Command;
+using BelsaNex.ClientFramework.Net.Command.Protocol;
 using BelsaNex.ClientFramework.Net.Common;
 using BelsaNex.ClientFramework.Net.Http;
 using BelsaNex.ClientFramework.Net.Response;
@@ -16,10 +17,12 @@ namespace BelsaNex.ClientFramework.Net
 
 		private readonly ConnectionStateHandler connectionStateHandler = new ConnectionStateHandler();
 
-		public NetworkHandler()
+		public NetworkHandler(IServerEnvironment serverEnvironment)
 		{
+			httpHandler = new HttpHandler();
 			jsonResponseHandler = new JsonResponseHandler(this);
 			commandHandler = new CommandHandler();
+			commandHandler.AddProtocolHandler(NetCommandProtocol.Http, new HttpCommandProtocolHandler(this, serverEnvironment));
 		}
 
 		public ConnectionStateHandler GetConnectionStateHandler()

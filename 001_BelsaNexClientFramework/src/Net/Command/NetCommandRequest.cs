@@ -1,3 +1,5 @@
+using LitJson;
+
 namespace BelsaNex.ClientFramework.Net.Command
 {
 	/// <summary>
@@ -8,6 +10,11 @@ namespace BelsaNex.ClientFramework.Net.Command
 		public readonly int requestId;
 		public readonly NetCommand command;
 		public readonly NetCommandProtocol protocol;
+
+		/// <summary>
+		/// The server's reply, once it has arrived; null when none could be read.
+		/// </summary>
+		public JsonData response;
 
 		public NetCommandRequest(int requestId, NetCommand command, NetCommandProtocol protocol)
 		{
