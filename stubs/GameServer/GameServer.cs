@@ -53,29 +53,33 @@ namespace BelsaNex.GameServer
         {
           return;
         }
+        string form;
+        using (var reader = new StreamReader(context.Request.InputStream))
+        {
+          form = reader.ReadToEnd();
+        }
         using (var response = context.Response)
         {
-          var body = Reply(context.Request);
-          if (body == null)
+          var body = Reply(context.Request.Url.AbsolutePath, form);
+          response.StatusCode = body == null ? 404 : 200;
+          Console.WriteLine(response.StatusCode + " " + context.Request.Url.AbsolutePath + (form.Length > 0 ? " " + form : ""));
+          if (body != null)
           {
-            response.StatusCode = 404;
-            continue;
+            response.OutputStream.Write(body, 0, body.Length);
           }
-          response.OutputStream.Write(body, 0, body.Length);
         }
       }
     }
 
-    byte[] Reply(HttpListenerRequest request)
+    byte[] Reply(string requestPath, string form)
     {
-      var path = Path.Combine(folder, request.Url.AbsolutePath.TrimStart('/'));
+      var path = Path.Combine(folder, requestPath.TrimStart('/'));
       if (!File.Exists(path))
       {
         path += ".json";
       }
       if (!File.Exists(path))
       {
-        Console.WriteLine("404 " + request.Url.AbsolutePath);
         return null;
       }
       if (Path.GetExtension(path) != ".json")
@@ -85,11 +89,6 @@ namespace BelsaNex.GameServer
 
       var json = JsonNode.Parse(File.ReadAllText(path));
       json["time"] = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
-      string form;
-      using (var reader = new StreamReader(request.InputStream))
-      {
-        form = reader.ReadToEnd();
-      }
       int requestId;
       if (int.TryParse(HttpUtility.ParseQueryString(form)["request_id"], out requestId))
       {
@@ -99,7 +98,6 @@ namespace BelsaNex.GameServer
         }
         json["data"]["request_id"] = requestId;
       }
-      Console.WriteLine("200 " + request.Url.AbsolutePath + (form.Length > 0 ? " " + form : ""));
       return Encoding.UTF8.GetBytes(json.ToJsonString());
     }
 

@@ -15,7 +15,7 @@ using Xunit;
 namespace BelsaNex.Tests
 {
   /// <summary>
-  /// Runs the game-server stand-in on a free loopback port, serving a folder of the test's own.
+  /// Runs the game-server stand-in on a free loopback port, serving a copy of its data folder.
   /// </summary>
   public class ServerFixture : IDisposable
   {
@@ -25,6 +25,11 @@ namespace BelsaNex.Tests
 
     public ServerFixture()
     {
+      var data = Path.Combine(AppContext.BaseDirectory, "serverdata");
+      foreach (var file in Directory.GetFiles(data, "*", SearchOption.AllDirectories))
+      {
+        Write(Path.GetRelativePath(data, file), File.ReadAllBytes(file));
+      }
       var port = FreePort();
       url = "http://127.0.0.1:" + port;
       server = new GameServer.GameServer(port, folder);
@@ -42,9 +47,14 @@ namespace BelsaNex.Tests
 
     public void Write(string path, string text)
     {
+      Write(path, System.Text.Encoding.UTF8.GetBytes(text));
+    }
+
+    public void Write(string path, byte[] data)
+    {
       path = Path.Combine(folder, path);
       Directory.CreateDirectory(Path.GetDirectoryName(path));
-      File.WriteAllText(path, text);
+      File.WriteAllBytes(path, data);
     }
 
     public virtual void Dispose()

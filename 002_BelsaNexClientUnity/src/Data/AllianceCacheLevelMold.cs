@@ -1,4 +1,3 @@
-using BelsaNex.ClientFramework.Localization;
 using BelsaNex.ClientFramework.Utils;
 using LitJson;
 

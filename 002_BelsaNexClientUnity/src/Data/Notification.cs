@@ -126,6 +126,8 @@ namespace BelsaNex.ClientUnity.Data
 				builder.Append(": ");
 				builder.AppendLine(value);
 			}
+
+			FrameworkLogger.Log(builder.ToString());
 		}
 
 		public static List<Notification> ParseNotifications(JsonData arrayData, bool sort = false)

@@ -135,11 +135,10 @@ namespace BelsaNex.ClientUnity.Loading.Process
 
 		private void DownloadsCompleted(object sender, EventArgs e)
 		{
-			// The download set travels as the work-item state; the inline fallback passes the
-			// event args, which ExtractDownloads treats as an abort.
+			// The download set travels as the work-item state, and to the inline fallback.
 			if(!ThreadPool.QueueUserWorkItem(ExtractDownloads, (HttpDownloadSet)sender))
 			{
-				ExtractDownloads(e);
+				ExtractDownloads(sender);
 			}
 		}
 
@@ -215,9 +214,9 @@ namespace BelsaNex.ClientUnity.Loading.Process
 			var encodedHash = new FastStringReader(FileUtils.ReadTextFile(hashPath)).ReadLine();
 			var hash = CryptoUtils.GetMd5Hash(FileUtils.ReadFile(path));
 
+			// The caller aborts on the main thread when this gives false.
 			if(hash == null || !hash.Equals(encodedHash, StringComparison.OrdinalIgnoreCase))
 			{
-				Abort();
 				return false;
 			}
 
