@@ -13,8 +13,8 @@ namespace BelsaNex.ClientUnity.Data
 		/// <summary>
 		/// keys and values are parallel arrays, matched by index; lookups scan them in order.
 		/// </summary>
-		public string[] keys;
-		public string[] values;
+		public string[] keys = new string[0];
+		public string[] values = new string[0];
 
 		public long SentTime { get; set; }
 		public long Id { get; set; }
@@ -216,8 +216,7 @@ namespace BelsaNex.ClientUnity.Data
 			notification.Id = data.Get("id").GetLong();
 
 			var dataArray = data.Get("data");
-			// Without a "data" array, SetData is never called and keys stays null, so Count and
-			// the indexers would throw.
+			// Without a "data" array, SetData is never called and the arrays stay empty.
 			if(dataArray != null && dataArray.IsArray)
 			{
 				var count = dataArray.Count;

@@ -8,18 +8,22 @@ namespace BelsaNex.ClientFramework.Threading.Messaging
   {
     MessageQueue messageQueue;
     static MessageHandler instance;
+    static readonly object instanceLock = new object();
 
     /// <summary>
     /// Created on first use. Every static MessageQueue.Invoke goes through this instance, so all
-    /// events share one queue.
+    /// events share one queue, even when several threads make the first call at once.
     /// </summary>
     public static MessageHandler Instance()
     {
-      if (instance == null)
+      lock (instanceLock)
       {
-        instance = new MessageHandler();
+        if (instance == null)
+        {
+          instance = new MessageHandler();
+        }
+        return instance;
       }
-      return instance;
     }
 
     public MessageHandler()
