@@ -10,11 +10,11 @@ public static class StringExtensions {
   /// Ordinal char-by-char prefix test; an empty match always returns true.
   /// </summary>
   public static bool StartsWithFast(this string text, string match) {
-    int num = match.Length;
-    if (text.Length < num) {
+    int matchLen = match.Length;
+    if (text.Length < matchLen) {
       return false;
     }
-    for (int index = 0; index < num; index++) {
+    for (int index = 0; index < matchLen; index++) {
       if (text[index] != match[index]) {
         return false;
       }

@@ -240,7 +240,7 @@ namespace BelsaNex.ClientFramework.Time
     {
       // Login server time plus client time since login. Logging in at 1000 s and reading 2.5 s
       // later gives 1002500 ms.
-      var timeSpan = new TimeSpan((DateTime.UtcNow.Ticks - clientLoginTicks));
+      var timeSpan = new TimeSpan(DateTime.UtcNow.Ticks - clientLoginTicks);
       var milliSecsSinceLogin = (long)timeSpan.TotalMilliseconds;
       if (milliSecsSinceLogin < 0)
       {
@@ -251,7 +251,7 @@ namespace BelsaNex.ClientFramework.Time
 
     long GetServerTimeNow()
     {
-      var timeSpan = new TimeSpan((DateTime.UtcNow.Ticks - clientLoginTicks));
+      var timeSpan = new TimeSpan(DateTime.UtcNow.Ticks - clientLoginTicks);
       // Truncated to whole seconds, so this lags the millisecond value by up to one second.
       var secondsSinceLogin = (long)timeSpan.TotalSeconds;
       if (secondsSinceLogin < 0)

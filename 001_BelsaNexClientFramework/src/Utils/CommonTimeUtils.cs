@@ -33,7 +33,7 @@ namespace BelsaNex.ClientFramework.Utils {
       }
       // This is the last ticked server time, which stays 0 until the first update after
       // SetServerTime.
-      var currentTimeSeconds = (long)TimerManager.GetServerTimeSeconds();
+      var currentTimeSeconds = TimerManager.GetServerTimeSeconds();
       var dateTimeOffset = FromUnixTimeSeconds(currentTimeSeconds);
       var date = dateTimeOffset.DateTime;
       var dateMidnight = new DateTime(date.Year, date.Month, date.Day, 0, 0, 0);

@@ -96,7 +96,7 @@ namespace BelsaNex.ClientFramework.Utils
     {
       // Codes missing from the enum are logged and mapped to FatalSyncError instead of being cast
       // to an undefined value.
-      if (!Enum.IsDefined(typeof(Error), (object)errorCode))
+      if (!Enum.IsDefined(typeof(Error), errorCode))
       {
         FrameworkLogger.Warning("Missing Error Enum Value: " + errorCode);
         return Error.FatalSyncError;
@@ -107,8 +107,8 @@ namespace BelsaNex.ClientFramework.Utils
     public static bool IsMarchError(Error error)
     {
       // March errors run from 10100 to 10199 inclusive; 10150 counts, 10200 does not.
-      int num = (int) error;
-      return num >= 10100 && num < 10200;
+      int code = (int) error;
+      return code >= 10100 && code < 10200;
     }
   }
 }

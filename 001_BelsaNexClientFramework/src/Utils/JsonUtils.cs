@@ -50,27 +50,24 @@ namespace BelsaNex.ClientFramework.Utils
     /// </summary>
     public static T ConvertToObject<T>(string text)
     {
-      T result;
       if (text == null)
       {
-        result = default(T);
-        return result;
+        return default(T);
       }
       try
       {
-        result = JsonMapper.ToObject<T>(text);
+        return JsonMapper.ToObject<T>(text);
       }
-      catch (JsonException e)
+      catch (JsonException ex)
       {
-        FrameworkLogger.Exception(e);
-        result = default(T);
+        FrameworkLogger.Exception(ex);
+        return default(T);
       }
-      catch (Exception e2)
+      catch (Exception ex)
       {
-        FrameworkLogger.Exception(e2);
-        result = default(T);
+        FrameworkLogger.Exception(ex);
+        return default(T);
       }
-      return result;
     }
   }
 }

@@ -81,7 +81,7 @@ namespace BelsaNex.ClientUnity.Loading.Process
 		/// </summary>
 		private void AbortOnMainThread(object sender, System.EventArgs e)
 		{
-			if ((sender is string))
+			if (sender is string)
 			{
 				FrameworkLogger.Error((string)sender);
 			}

@@ -42,10 +42,10 @@ namespace BelsaNex.ClientUnity.Loading.Process
 			// The user's language code is sent so the server can tailor its version response.
 			var languageCode = LanguageUtils.GetUserLanguageCode(configFile);
 
-			var stringBuilder = new HttpPostParamBuilder();
-			stringBuilder.AddParam("language", languageCode);
+			var paramBuilder = new HttpPostParamBuilder();
+			paramBuilder.AddParam("language", languageCode);
 
-			_request = new HttpRequestData(gameManager.GetGameInformationProvider().GetServerEnvironment().GetNetworkDestination() + CommandInterface.Auth + "version", FileUtils.GetBytes(stringBuilder.ToString()));
+			_request = new HttpRequestData(gameManager.GetGameInformationProvider().GetServerEnvironment().GetNetworkDestination() + CommandInterface.Auth + "version", FileUtils.GetBytes(paramBuilder.ToString()));
 			_request.ResponseEvent += HttpResponseReceived;
 
 			var httpHandler = gameManager.GetNetworkHandler().httpHandler;

@@ -136,7 +136,7 @@ namespace BelsaNex.ClientUnity.Loading.Process
 		private void DownloadsCompleted(object sender, EventArgs e)
 		{
 			// The download set travels as the work-item state, and to the inline fallback.
-			if(!ThreadPool.QueueUserWorkItem(ExtractDownloads, (HttpDownloadSet)sender))
+			if(!ThreadPool.QueueUserWorkItem(ExtractDownloads, sender))
 			{
 				ExtractDownloads(sender);
 			}
@@ -178,7 +178,7 @@ namespace BelsaNex.ClientUnity.Loading.Process
 
 		private void AbortOnMainThread(object sender, System.EventArgs e)
 		{
-			if ((sender is string))
+			if (sender is string)
 			{
 				FrameworkLogger.Error((string)sender);
 			}
